@@ -81,18 +81,18 @@ public class GameTests
         Assert.Equal(Enumerable.Range(0, 10), clones.Select(f => f.GetComponent<Renderer>().sortingOrder));
         Engine.click("Info");
         Assert.Equal("Info", Engine.sceneName);
-
-        load("Menu");
-        PlayerPrefs.DeleteKey("GameType");
-        Engine.click("Start");
-        Assert.Equal("Game", Engine.sceneName);
-        Assert.Equal("Level_1", PlayerPrefs.GetString("GameType"));
+        startStoresTheLevelAndLoadsGame("Menu");
     }
 
     [Fact]
     public void Info_startStoresTheLevelAndLoadsGame()
     {
-        load("Info");
+        startStoresTheLevelAndLoadsGame("Info");
+    }
+
+    static void startStoresTheLevelAndLoadsGame(string scene)
+    {
+        load(scene);
         PlayerPrefs.DeleteKey("GameType");
         Engine.click("Start");
         Assert.Equal("Game", Engine.sceneName);
