@@ -28,7 +28,7 @@ namespace UnityEngine
             pending = null;
             sceneName = name;
             scenes[name]();
-            foreach (GameObject o in objects.ToArray()) awake(o);
+            foreach (GameObject o in objects.ToArray()) send(o, "Awake");
         }
 
         public static void frame()
@@ -74,11 +74,6 @@ namespace UnityEngine
         }
 
         static List<MonoBehaviour> behaviours() => objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
-
-        static void awake(GameObject o)
-        {
-            foreach (Component c in o.components.ToArray()) call(c, "Awake");
-        }
 
         internal static object call(Component c, string method, params object[] args)
         {
@@ -130,7 +125,7 @@ namespace UnityEngine
             GameObject clone = new GameObject(original.name + "(Clone)") { tag = original.tag, activeSelf = original.activeSelf };
             clone.transform.position = original.transform.position;
             clone.transform.localScale = original.transform.localScale;
-            var own = new Dictionary<object, object> { [original] = clone, [original.transform] = clone.transform };
+            var own = new Dictionary<object, object> { [original] = clone };
             foreach (Component c in original.components)
             {
                 Component copy = c.copy();
@@ -148,7 +143,7 @@ namespace UnityEngine
                     }
                 }
             }
-            awake(clone);
+            send(clone, "Awake");
             return clone;
         }
     }
