@@ -54,7 +54,7 @@ public class Game1 : MonoBehaviour
             float xStart = Random.Range(-xMaxPos, xMaxPos);
             // Rows are 1.7 apart from y 3, e.g. slot 4 at y -3.8; the shark uses the same formula
             // to reach a row.
-            mainFishes[i].transform.localPosition = new Vector3(xStart, 3 - (float)1.7 * i, 0.0f);
+            mainFishes[i].transform.localPosition = new Vector3(xStart, 3 - 1.7f * i, 0.0f);
             // Every fish starts as wrong; only the answer slot is retagged True.
             mainFishes[i].tag = "False";
             mainFishes[i].SetActive(true);

@@ -97,7 +97,7 @@ public class GameManager : MonoBehaviour
                 if (healthBar.value == 0)
                 {
                     int index = GetComponent<Game1>().indexFasit;
-                    GameObject.Find("Shark").GetComponent<Shark>().sharkAttack(3 - (float)1.7 * index);
+                    GameObject.Find("Shark").GetComponent<Shark>().sharkAttack(3 - 1.7f * index);
                     clickActive = false;
                 }
             }

@@ -83,7 +83,7 @@ public class MainFish : MonoBehaviour
             {
                 // The shark goes to the row of the right answer, not the clicked fish.
                 int index = GameObject.Find("GameManager").GetComponent<Game1>().indexFasit;
-                GameObject.Find("Shark").GetComponent<Shark>().sharkAttack(3 - (float)1.7 * index);
+                GameObject.Find("Shark").GetComponent<Shark>().sharkAttack(3 - 1.7f * index);
                 GameObject.Find("GameManager").GetComponent<GameManager>().clickActive = false;
             }
         }
