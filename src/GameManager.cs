@@ -40,8 +40,7 @@ public class GameManager : MonoBehaviour
     public void increasePoints()
     {
         points += 1;
-        string strPoints = points.ToString();
-        pointsText.text = strPoints;
+        pointsText.text = points.ToString();
 
         // Saved each point so the End scene can read it after the scene change.
         PlayerPrefs.SetInt("TotalPoints", points);
