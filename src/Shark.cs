@@ -55,8 +55,8 @@ public class Shark : MonoBehaviour
             transform.position += new Vector3(-speed, 0.0f, 0.0f);
         }
 
-        // Exclusive-or of two disjoint ranges acts as a plain or: true when off either edge.
-        if (transform.position.x > 13 ^ transform.position.x < -13)
+        // True when off either edge.
+        if (transform.position.x > 13 || transform.position.x < -13)
         {
             GameObject.Find("GameManager").GetComponent<GameManager>().clickActive = true;
 
